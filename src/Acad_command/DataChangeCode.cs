@@ -1,0 +1,27 @@
+using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.Runtime;
+namespace Acad_command
+{
+    public class DataChangeCode
+    {
+       /// <summary>
+       /// Argument order is source index, destination index, style name, then case mode.
+       /// </summary>
+       public DataChangeCode(ObjectIdCollection col,int h, int l, string w,string sty)
+        {
+            objCol = col;
+            Source = h;
+            Dest = l;
+            Style = w;
+            ChCase = sty;
+        }
+        /// <summary>
+        /// Ids of the picked TEXT and MTEXT entities, without duplicates.
+        /// </summary>
+        public ObjectIdCollection objCol { get; set; }
+        public int Source{ get; set; }
+        public int Dest{ get; set; }
+        public string Style { get; set; }
+        public string ChCase { get; set; }
+    }
+}
