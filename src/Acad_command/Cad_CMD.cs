@@ -13,7 +13,6 @@ using Autodesk.AutoCAD.ApplicationServices;
 
 
 using acad = Autodesk.AutoCAD.ApplicationServices.Application;
-using geometry = Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.EditorInput;
 
 namespace Acad_command
