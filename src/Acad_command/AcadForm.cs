@@ -87,7 +87,7 @@ namespace Acad_command
             {
                 MessageBox.Show("Hãy chọn Text cần chuyển bảng mã !", "Thông báo");
                 btSelect.Focus();
-                // btOK already carries DialogResult.OK; resetting to None keeps the dialog open.
+                // DialogResult stays None, which keeps the dialog open.
                 this.DialogResult = DialogResult.None;
                 return;
             }
@@ -99,8 +99,9 @@ namespace Acad_command
                 this.DialogResult = DialogResult.None;
                 return;
             }
-            // DialogResult is still OK here, so Close returns OK to the caller.
-            Close();
+            // btOK sets DialogResult.OK only here, once the checks pass: a button that carries it
+            // closes the dialog under Mono before its Click handler can keep it open.
+            this.DialogResult = DialogResult.OK;
 
         }
         //Thực hiện Cancel Form
@@ -266,7 +267,6 @@ namespace Acad_command
             // 
             // btOK
             // 
-            btOK.DialogResult = DialogResult.OK;
             btOK.Location = new Point(34, 168);
             btOK.Name = "btOK";
             btOK.Size = new Size(65, 22);
