@@ -74,8 +74,8 @@ namespace Acad_command
             }
             //Thuật toán xách định style name
             cboStyle.Text = Cad_CMD.GetCurrentTextStyle(doc.Database);
-            // Stays disabled until radioStyle2 is checked, so Style_Name stays empty meaning keep
-            // the style.
+            // Stays disabled until radioStyle2 is checked; until then Style_Name stays empty, meaning
+            // keep the style.
             cboStyle.Enabled = false;
         }
 
@@ -125,8 +125,10 @@ namespace Acad_command
         //Lọc kiểu chữ trong combobox
         private void cboStyle_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // SelectedItem is null if no item is selected, which would throw here.
-            Style_Name = cboStyle.SelectedItem.ToString();
+            // SelectedItem is null if no item is selected, which would throw here. Selecting the
+            // current style in the constructor raises this too, so only "Thay đổi" takes the name.
+            if (radioStyle2.Checked)
+                Style_Name = cboStyle.SelectedItem.ToString();
         }
 
         //Lọc đối tượng Text
