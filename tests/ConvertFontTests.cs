@@ -30,6 +30,12 @@ namespace Acad_command.Tests
         }
 
         [Fact]
+        public void DetectionTakesNoCapitalAfterASmallLetter()
+        {
+            Assert.Equal("Việt Nam", Convert("ViÖt Nam", FontIndex.iNotKnown, FontIndex.iUNI));
+        }
+
+        [Fact]
         public void NoSignDropsTheMarks()
         {
             Assert.Equal("Doc lap - Tu do - Hanh phuc", Convert("Ñoäc laäp - Töï do - Haïnh phuùc", FontIndex.iNotKnown, FontIndex.iNOSIGN));

@@ -105,27 +105,31 @@ namespace ConvertDB
         {
             if (from == FontIndex.iNotKnown) from = Detect(text);
             if (from == FontIndex.iUTF) return Encoding.UTF8.GetString(Windows1252.GetBytes(text));
-            return Read(text, from, out int unknown);
+            return Read(text, from, out int unlikely);
         }
 
         /// <summary>
         /// Reads the text through a table, taking two characters as one letter where they are one;
-        /// counts the characters past ASCII that are no letter of that table.
+        /// counts what is unlikely in that reading: characters past ASCII that are no letter of the
+        /// table, and Vietnamese capitals after a small letter (TCVN3's "ViÖt" is "ViƯt" in VNI).
         /// </summary>
-        static string Read(string text, FontIndex font, out int unknown)
+        static string Read(string text, FontIndex font, out int unlikely)
         {
             var unicode = new StringBuilder();
-            unknown = 0;
+            unlikely = 0;
             for (int i = 0; i < text.Length; i++)
             {
                 char letter;
+                bool known = true;
                 if (i + 1 < text.Length && Decoder[font].TryGetValue(text.Substring(i, 2), out letter))
                     i++;
                 else if (!Decoder[font].TryGetValue(text[i].ToString(), out letter))
                 {
                     letter = text[i];
-                    if (letter > '\x7F') unknown++;
+                    known = false;
                 }
+                if (letter > '\x7F' && (!known || char.IsUpper(letter) && unicode.Length > 0 && char.IsLower(unicode[unicode.Length - 1])))
+                    unlikely++;
                 unicode.Append(letter);
             }
             return unicode.ToString();
@@ -133,7 +137,7 @@ namespace ConvertDB
 
         /// <summary>
         /// UTF-8 when the text is all Windows-1252 characters whose bytes read as UTF-8 letters;
-        /// otherwise the table that leaves the fewest characters unknown, the first in Tables on a tie.
+        /// otherwise the table whose reading is the least unlikely, the first in Tables on a tie.
         /// </summary>
         static FontIndex Detect(string text)
         {
@@ -141,7 +145,7 @@ namespace ConvertDB
             string utf8 = Encoding.UTF8.GetString(bytes);
             if (Windows1252.GetString(bytes) == text && utf8 != text && utf8.IndexOf('\uFFFD') < 0)
                 return FontIndex.iUTF;
-            return Tables.OrderBy(font => { Read(text, font, out int unknown); return unknown; }).First();
+            return Tables.OrderBy(font => { Read(text, font, out int unlikely); return unlikely; }).First();
         }
     }
 }
