@@ -4,7 +4,7 @@ using System;
 namespace Autodesk.AutoCAD.Runtime
 {
     /// <summary>
-    /// Created and initialized by the host when it loads the plug-in (Host.Run).
+    /// Created and initialized by the host when it loads the plug-in (Host.Main).
     /// </summary>
     public interface IExtensionApplication
     {
