@@ -1,6 +1,7 @@
-// Stand-in for AutoCAD: the host's part. Usage: mono AcadStandIn.exe <plug-in dll> <drawing file>.
+// Stand-in for AutoCAD: the host's part. Usage: mono AcadStandIn.exe <plug-in dll> [<drawing file>].
 // Opens the drawing, loads the plug-in as NETLOAD does, then runs the commands typed on standard
-// input and lists the drawing's entities after each one.
+// input and lists the drawing's entities after each one. Without a drawing it starts with no
+// document open, as AutoCAD can: it loads the plug-in and ends.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -15,14 +16,14 @@ namespace Autodesk.AutoCAD
         [STAThread]
         public static void Main(string[] args)
         {
-            var database = new Database(args[1]);
-            Application.DocumentManager.MdiActiveDocument = new Document(database);
+            var database = args.Length > 1 ? new Database(args[1]) : null;
+            Application.DocumentManager.MdiActiveDocument = database == null ? null : new Document(database);
 
             Type[] types = Assembly.LoadFrom(args[0]).GetTypes();
             foreach (Type type in types.Where(t => t.IsClass && typeof(IExtensionApplication).IsAssignableFrom(t)))
                 ((IExtensionApplication)Activator.CreateInstance(type)).Initialize();
 
-            while (true)
+            while (database != null)
             {
                 Console.Write("\nCommand: ");
                 string command = Console.ReadLine()?.Trim();

@@ -17,6 +17,9 @@ namespace Acad_command.Tests
     /// </summary>
     static class Acad
     {
+        /// <summary>
+        /// A null drawing starts the host with no document open.
+        /// </summary>
         public static string Run(string drawing, string input, params Action<Form>[] steps)
         {
             string file = Path.GetTempFileName();
@@ -42,7 +45,8 @@ namespace Acad_command.Tests
                 timer.Start();
                 try
                 {
-                    Host.Main(new[] { typeof(Cad_CMD).Assembly.Location, file });
+                    string plugIn = typeof(Cad_CMD).Assembly.Location;
+                    Host.Main(drawing == null ? new[] { plugIn } : new[] { plugIn, file });
                 }
                 finally
                 {

@@ -20,6 +20,8 @@ namespace Acad_command.Tests
         public void LoadingThePlugInWritesItsBanner()
         {
             Assert.Contains("\nGõ lệnh < ChCode > để bắt đầu.", Run(Drawing, ""));
+            // Loaded at startup, with no document open, it writes nothing and does not throw.
+            Assert.Equal("\n", Run(null, ""));
         }
 
         [Fact]

@@ -256,11 +256,13 @@ namespace Acad_command
         public class Entrypoint : IExtensionApplication
         {
             /// <summary>
-            /// Runs when the assembly is loaded and writes to the active document's command line.
+            /// Runs when the assembly is loaded and writes to the active document's command line; with
+            /// no document open, as at startup, there is no command line and it writes nothing.
             /// </summary>
             public void Initialize()
             {
                 Document doc = acad.DocumentManager.MdiActiveDocument;
+                if (doc == null) return;
                 Editor ed = doc.Editor;
                 ed.WriteMessage("{0}   << By author@example.com, © 2010 >>", Environment.NewLine);
                 ed.WriteMessage("{0}Gõ lệnh < ChCode > để bắt đầu.", Environment.NewLine);
