@@ -3,6 +3,7 @@
 // from standard input.
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using Autodesk.AutoCAD.DatabaseServices;
 
 namespace Autodesk.AutoCAD.EditorInput
@@ -22,11 +23,23 @@ namespace Autodesk.AutoCAD.EditorInput
         }
 
         /// <summary>
+        /// Hides a modal dialog so that the user can reach the drawing; disposing the result shows
+        /// it again.
+        /// </summary>
+        public EditorUserInteraction StartUserInteraction(Control modalForm)
+        {
+            return new EditorUserInteraction(modalForm);
+        }
+
+        /// <summary>
         /// Keeps the picked entities whose type is in the filter's DXF-code-0 list; an empty line or
-        /// the end of input cancels.
+        /// the end of input cancels. A modal dialog that is shown keeps the user from the drawing,
+        /// so the prompt then fails without reading.
         /// </summary>
         public PromptSelectionResult GetSelection(PromptSelectionOptions options, SelectionFilter filter)
         {
+            if (Application.OpenForms.Cast<Form>().Any(f => f.Modal && f.Visible))
+                return new PromptSelectionResult(PromptStatus.Error, new SelectionSet(new ObjectIdCollection()));
             Console.Write(options.MessageForAdding);
             string[] types = filter.Values.Where(v => v.TypeCode == 0).SelectMany(v => ((string)v.Value).Split(',')).ToArray();
             var ids = new ObjectIdCollection();
@@ -38,6 +51,24 @@ namespace Autodesk.AutoCAD.EditorInput
                     ids.Add(new ObjectId(database.Entities[number - 1]));
             }
             return new PromptSelectionResult(ids.Count > 0 ? PromptStatus.OK : PromptStatus.Cancel, new SelectionSet(ids));
+        }
+    }
+
+    public class EditorUserInteraction : IDisposable
+    {
+        private readonly Control modalForm;
+
+        internal EditorUserInteraction(Control modalForm)
+        {
+            this.modalForm = modalForm;
+            modalForm.Visible = false;
+            // The prompt blocks on standard input, so the window is taken off the screen first.
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            modalForm.Visible = true;
         }
     }
 
@@ -58,6 +89,7 @@ namespace Autodesk.AutoCAD.EditorInput
 
     public enum PromptStatus
     {
+        Error,
         Cancel,
         OK,
     }

@@ -144,7 +144,10 @@ namespace Acad_command
                 new TypedValue(0, "TEXT,MTEXT")
             };
             var filter = new SelectionFilter(typval);
-            var selt = ed.GetSelection(pso, filter);
+            PromptSelectionResult selt;
+            // Hides the modal dialog while the user picks in the drawing, and shows it again after.
+            using (ed.StartUserInteraction(this))
+                selt = ed.GetSelection(pso, filter);
 
             if (selt.Status == PromptStatus.OK)
             {
