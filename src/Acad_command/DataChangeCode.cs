@@ -7,13 +7,13 @@ namespace Acad_command
        /// <summary>
        /// Argument order is source index, destination index, style name, then case mode.
        /// </summary>
-       public DataChangeCode(ObjectIdCollection col,int h, int l, string w,string sty)
+       public DataChangeCode(ObjectIdCollection col,int source, int dest, string style,string charCase)
         {
             objCol = col;
-            Source = h;
-            Dest = l;
-            Style = w;
-            ChCase = sty;
+            Source = source;
+            Dest = dest;
+            Style = style;
+            ChCase = charCase;
         }
         /// <summary>
         /// Ids of the picked TEXT and MTEXT entities, without duplicates.
