@@ -171,8 +171,7 @@ namespace Acad_command
         {
             get
             {
-                DataChangeCode tmp= new DataChangeCode(this.objCol,Source_id,Dest_id,Style_Name,ChangeCase);
-                return tmp;
+                return new DataChangeCode(this.objCol,Source_id,Dest_id,Style_Name,ChangeCase);
             }
 
         }
