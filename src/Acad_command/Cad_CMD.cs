@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ConvertDB;
 
 using Microsoft.Win32;
-using VersionCompatibleExtensionMethods = Acad_command.VersionCompatibleExtensionMethods;
 
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Runtime;
@@ -148,7 +147,7 @@ namespace Acad_command
                             }
                             Mtx.Contents = text;
                         }
-                        if (style != string.Empty) VersionCompatibleExtensionMethods.SetTextStyleId(Mtx,id);
+                        if (style != string.Empty) Mtx.SetTextStyleId(id);
                     }
                     else
                     {
@@ -172,7 +171,7 @@ namespace Acad_command
                             }
                             Tx.TextString = text;
                         }
-                        if (style != string.Empty) VersionCompatibleExtensionMethods.SetTextStyleId(Tx,id);
+                        if (style != string.Empty) Tx.SetTextStyleId(id);
                     }
                 }
                 #endregion
