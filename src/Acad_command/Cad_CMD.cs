@@ -227,7 +227,6 @@ namespace Acad_command
             using (Transaction tx = db.TransactionManager.StartTransaction())
             {
                 TextStyleTable tsTable = (TextStyleTable)tx.GetObject(db.TextStyleTableId, OpenMode.ForRead);
-                tx.GetObject(db.TextStyleTableId, OpenMode.ForRead);
                 // Returns Null instead of throwing when the name is absent.
                 if (tsTable.Has(txtStyleName))
                 {
